@@ -10,7 +10,6 @@ namespace LitJson
 
         public object this[string key]
         {
-            get { return values[key]; }
             set { values[key] = value; }
         }
 
