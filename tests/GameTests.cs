@@ -10,6 +10,8 @@ using Xunit;
 public class GameTests
 {
     Transform root;
+    RoleFunction player;
+    RoleFunction npc;
     StringWriter output = new StringWriter();
 
     // The Game scene as the example builds it, after its first frame; the NPCs not named are taken out of play,
@@ -23,6 +25,8 @@ public class GameTests
         GameScene.Load();
         Engine.Frame();
         root = UnityEngine.Object.FindObjectOfType<UIRoot>().transform;
+        player = Role("player");
+        npc = Role("npc1");
         for (int i = 1; i < GameScene.Roles; i++)
         {
             if (!keep.Contains("npc" + i))
@@ -57,6 +61,13 @@ public class GameTests
         Put(rf, rf.transform, rf.transform.parent.position + new Vector3(x, y) * (2 / 720f));
     }
 
+    // Sets the player and npc1 down far apart, in lanes that no obstacle crosses.
+    void SetApart()
+    {
+        Place(player, -600, 400);
+        Place(npc, -600, -400);
+    }
+
     string RowOf(string name) => Enumerable.Range(0, GameScene.Roles).Select(i => "Camera/Billboard/rank" + i).First(row => Text(row + "/nameLabel") == name);
 
     static Transform Head(RoleFunction rf) => rf.transform.Find("head");
@@ -73,7 +84,6 @@ public class GameTests
     public void StartPlacesRolesFoodAndProps()
     {
         Play(new[] { "npc1", "npc2", "npc3", "npc4", "npc5", "npc6", "npc7", "npc8" });
-        RoleFunction player = Role("player");
         Assert.Equal("Tester", player.nameLabel.text);
         Assert.Equal("role_3_head", player.GetComponent<UISprite>().spriteName);
         string[] names = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ChineseName.txt"));
@@ -125,7 +135,6 @@ public class GameTests
     public void FoodSpeedsUpByItsRule()
     {
         Play(new string[0]);
-        RoleFunction player = Role("player");
         Place(player, -600, 400);
         GameObject food = Spawn("Prefab/food", Head(player).position);
         Vector3 at = food.transform.position;
@@ -146,7 +155,6 @@ public class GameTests
     public void PropsRaiseTheirCountUpToTwoAndJump()
     {
         Play(new string[0]);
-        RoleFunction player = Role("player");
         Place(player, 0, 300);
         foreach (string prefab in new[] { "Prefab/prop", "Prefab/invincibleProp" })
         {
@@ -170,10 +178,7 @@ public class GameTests
     public void BombStopsAHeadForTwoSecondsUnlessInvincible()
     {
         Play(new[] { "npc1" });
-        RoleFunction player = Role("player");
-        RoleFunction npc = Role("npc1");
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Engine.Run(1.1f);
         Program.Click("Camera/propBtn");
         GameObject bomb = GameObject.FindGameObjectsWithTag("propObstacle").Single(b => (Vector2)b.transform.localPosition == player.trail.localPosition);
@@ -202,8 +207,6 @@ public class GameTests
     public void InvincibilityKillsAHeadThatTouchesIt()
     {
         Play(new[] { "npc1" });
-        RoleFunction player = Role("player");
-        RoleFunction npc = Role("npc1");
         Place(player, -600, 400);
         Engine.Run(1.1f);
         Program.Click("Camera/invincibleBtn");
@@ -223,10 +226,7 @@ public class GameTests
     public void HeadOnAnotherTrailKillsItAndItComesBack()
     {
         Play(new[] { "npc1" });
-        RoleFunction player = Role("player");
-        RoleFunction npc = Role("npc1");
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Engine.Run(1.1f);
         npc.curSpeed = 1;
         Put(player, Head(player), npc.trail.position);
@@ -245,8 +245,6 @@ public class GameTests
     public void HeadsTurnBackAndObstaclesKill()
     {
         Play(new[] { "npc1" });
-        RoleFunction player = Role("player");
-        RoleFunction npc = Role("npc1");
         Place(player, -250, 400);
         Place(npc, -600, -400);
         Engine.Run(1.1f);
@@ -275,10 +273,7 @@ public class GameTests
     {
         Play(new[] { "npc1", "npc2" });
         NpcAI ai = root.Find("npc1").GetComponent<NpcAI>();
-        RoleFunction npc = Role("npc1");
-        RoleFunction player = Role("player");
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Place(Role("npc2"), 600, -400);
         Engine.Run(1.1f);
         Spawn("Prefab/food", npc.transform.position + new Vector3(0.3f, 0));
@@ -303,10 +298,7 @@ public class GameTests
     public void ImmuneDeadAndInvincibleRolesAreSkippedByHeads()
     {
         Play(new[] { "npc1" });
-        RoleFunction player = Role("player");
-        RoleFunction npc = Role("npc1");
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Put(player, Head(player), npc.trail.position);
         Engine.Frame();
         Assert.False(npc.isDeath);
@@ -315,16 +307,14 @@ public class GameTests
         Assert.True(player.curSpeed > 0 && npc.curSpeed > 0);
 
         Engine.Run(1.1f);
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Engine.Frame();
         npc.isDeath = true;
         Put(player, Head(player), npc.trail.position);
         Engine.Frame();
         Assert.Equal(0, player.killCount);
 
-        Place(player, -600, 400);
-        Place(npc, -600, -400);
+        SetApart();
         Engine.Frame();
         npc.isDeath = false;
         npc.isImmune = true;
@@ -334,19 +324,24 @@ public class GameTests
         Assert.True(!npc.isDeath && player.killCount == 0);
     }
 
+    // The player, with these kills and top speed, dies on an obstacle, and the account screen opens.
+    void DieOnObstacle(int killCount, float maxSpeed)
+    {
+        Place(player, -250, 400);
+        Engine.Run(1.1f);
+        player.killCount = killCount;
+        player.playerMaxSpeed = maxSpeed;
+        Put(player, Head(player), root.Find("obstacleManager/obstacle").position);
+        Engine.Run(0.1f);
+    }
+
     // Needs the game server stand-in, reached through http_proxy (the README's test command starts both).
     [Fact]
     public void DeathOpensTheAccountThatReportsToTheServer()
     {
         string id = Guid.NewGuid().ToString("N");
         Play(new string[0], "id=" + id);
-        RoleFunction player = Role("player");
-        Place(player, -250, 400);
-        Engine.Run(1.1f);
-        player.killCount = 2;
-        player.playerMaxSpeed = 0.734f;
-        Put(player, Head(player), root.Find("obstacleManager/obstacle").position);
-        Engine.Run(0.1f);
+        DieOnObstacle(2, 0.734f);
         Assert.Equal(new[] { "2", "+2", "7.34m/s", "+3", "5" }, new[] { "killCountLabel", "killCountRewardLabel", "speedLabel", "speedRewardLabel", "rewardLabel" }.Select(l => Text("Camera/accountFace/" + l)));
         WWW www = new WWW("http://game-server.example/users/" + id + "/kill", System.Text.Encoding.UTF8.GetBytes("{\"kill\":\"0\"}"));
         Assert.Equal("{\"id\":\"" + id + "\",\"kill\":2,\"gold\":5}", System.Text.Encoding.UTF8.GetString(www.bytes));
@@ -366,13 +361,7 @@ public class GameTests
     public void RewardIsKillsPlusTheSpeedRewardRoundedUp()
     {
         Play(new string[0], "id=" + Guid.NewGuid().ToString("N"));
-        RoleFunction player = Role("player");
-        Place(player, -250, 400);
-        Engine.Run(1.1f);
-        player.killCount = 3;
-        player.playerMaxSpeed = 0.5f;
-        Put(player, Head(player), root.Find("obstacleManager/obstacle").position);
-        Engine.Run(0.1f);
+        DieOnObstacle(3, 0.5f);
         Assert.Equal("+0", Text("Camera/accountFace/speedRewardLabel"));
         Assert.Equal("3", Text("Camera/accountFace/rewardLabel"));
         Program.Click("Camera/accountFace/backBtn");
@@ -426,14 +415,12 @@ public class GameTests
     {
         Play(new[] { "npc1" }, "musicEffect=0", "musicSound=0");
         Assert.False(root.Find("Camera").GetComponent<AudioSource>().enabled);
-        RoleFunction player = Role("player");
         Engine.Run(1.1f);
         Program.Click("Camera/pauseBtn");
         Engine.Frame();
         Program.Click("Camera/pauseFace/continueBtn");
-        Place(player, -600, 400);
-        Place(Role("npc1"), -600, -400);
-        Put(player, Head(player), Role("npc1").trail.position);
+        SetApart();
+        Put(player, Head(player), npc.trail.position);
         Engine.Frame();
         Put(player, Head(player), root.Find("obstacleManager/obstacle").position);
         Engine.Frame();
