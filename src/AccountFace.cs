@@ -1,4 +1,5 @@
 using LitJson;
+using System.Collections;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -51,10 +52,10 @@ public class AccountFace : MonoBehaviour
         rewardLabel.text = ((int)(killCount + speedReward)).ToString();
 
         //提交击杀数
-        PostServerKillCount(killCount);
+        StartCoroutine(PostServerKillCount(killCount));
 
         //更新大厅奖励数据
-        MenuFace.UpdateServerGold(rewardLabel.text);
+        StartCoroutine(MenuFace.UpdateServerGold(rewardLabel.text));
     }
 
     void OnShareClick()
@@ -74,14 +75,16 @@ public class AccountFace : MonoBehaviour
         SceneManager.LoadSceneAsync("Game");
     }
 
-    private void PostServerKillCount(int killCount)
+    private IEnumerator PostServerKillCount(int killCount)
     {
         JsonData jd = new JsonData();
         jd["kill"] = killCount.ToString();
         string id = PlayerPrefs.GetString("id");
         string url = "http://game-server.example/users/" + id + "/kill";
         WWW www = new WWW(url, Encoding.UTF8.GetBytes(jd.ToJson()));
-        while (!www.isDone);
+        yield return www;
+        if (www.error != null)
+            yield break;
         string json = Encoding.UTF8.GetString(www.bytes, 0, www.bytes.Length);
         WWWResult result = JsonMapper.ToObject<WWWResult>(json);
     }

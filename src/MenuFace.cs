@@ -1,4 +1,5 @@
 using LitJson;
+using System.Collections;
 using System.Text;
 using UnityEngine;
 
@@ -13,14 +14,16 @@ public class MenuFace : MonoBehaviour
     }
 
     //更新大厅奖励数据
-    public static void UpdateServerGold(string gold)
+    public static IEnumerator UpdateServerGold(string gold)
     {
         JsonData jd = new JsonData();
         jd["gold"] = gold;
         string id = PlayerPrefs.GetString("id");
         string url = "http://game-server.example/users/" + id + "/gold";
         WWW www = new WWW(url, Encoding.UTF8.GetBytes(jd.ToJson()));
-        while (!www.isDone);
+        yield return www;
+        if (www.error != null)
+            yield break;
         string json = Encoding.UTF8.GetString(www.bytes, 0, www.bytes.Length);
         WWWResult result = JsonMapper.ToObject<WWWResult>(json);
     }

@@ -50,7 +50,7 @@ public class PlayerController : MonoBehaviour
         _camera = transform.parent.Find("Camera");
         joystick = _camera.Find("joystick");
         thumb = joystick.Find("thumb");
-        thumbOriginal = thumb.position;
+        thumbOriginal = thumb.localPosition;
 
         joystickSprite = joystick.GetComponent<UISprite>();
         thumbSprite = thumb.GetComponent<UISprite>();

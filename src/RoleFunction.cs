@@ -332,7 +332,10 @@ public class RoleFunction : MonoBehaviour
         invincibleCircle.enabled = false;
         invincibleSprite.enabled = false;
         isInvincible = false;
-        trailCol.enabled = true;
+        if (!isStasis)
+        {
+            trailCol.enabled = true;
+        }
     }
     #endregion
 

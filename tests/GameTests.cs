@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -126,6 +130,9 @@ public class GameTests
         Assert.Equal(new Vector2(80, 0), (Vector2)thumb.localPosition);
         Assert.True(player.up.x > 0.99f);
         Assert.True(Vector2.Distance(root.Find("Camera").position, player.position) < 0.1f);
+        Input.mousePosition = new Vector3(190, 150);
+        Engine.Run(1);
+        Assert.True(Mathf.Abs(player.up.x) < 0.01f && player.up.y < 0);
         Input.mouseHeld = false;
         Engine.Frame();
         Assert.Equal(Vector2.zero, (Vector2)thumb.localPosition);
@@ -190,10 +197,13 @@ public class GameTests
         Engine.Frame();
         Assert.DoesNotContain(bomb, GameObject.FindGameObjectsWithTag("propObstacle"));
         Assert.True(npc.isStasis && npc.curSpeed == 0 && !Head(npc).GetComponent<PolygonCollider2D>().enabled);
+        npc.UseInvincibleSkill();
         Engine.Run(0.15f);
         Assert.True(npc.GetComponent<UISprite>().color.a < 1);
-        Engine.Run(2);
-        Assert.True(!npc.isStasis && npc.curSpeed == 0.5f && Head(npc).GetComponent<PolygonCollider2D>().enabled);
+        Engine.Run(1);
+        Assert.False(npc.isInvincible || npc.trail.GetComponent<CircleCollider2D>().enabled);
+        Engine.Run(1);
+        Assert.True(!npc.isStasis && npc.curSpeed == 0.5f && Head(npc).GetComponent<PolygonCollider2D>().enabled && npc.trail.GetComponent<CircleCollider2D>().enabled);
 
         player.UseInvincibleSkill();
         bomb = Spawn("Prefab/propObstacle", Head(player).position);
@@ -343,8 +353,9 @@ public class GameTests
         Play(new string[0], "id=" + id);
         DieOnObstacle(2, 0.734f);
         Assert.Equal(new[] { "2", "+2", "7.34m/s", "+3", "5" }, new[] { "killCountLabel", "killCountRewardLabel", "speedLabel", "speedRewardLabel", "rewardLabel" }.Select(l => Text("Camera/accountFace/" + l)));
-        WWW www = new WWW("http://game-server.example/users/" + id + "/kill", System.Text.Encoding.UTF8.GetBytes("{\"kill\":\"0\"}"));
-        Assert.Equal("{\"id\":\"" + id + "\",\"kill\":2,\"gold\":5}", System.Text.Encoding.UTF8.GetString(www.bytes));
+        string expected = "{\"id\":\"" + id + "\",\"kill\":2,\"gold\":5}", record = null;
+        SpinWait.SpinUntil(() => (record = Encoding.UTF8.GetString(new WWW("http://game-server.example/users/" + id + "/kill", Encoding.UTF8.GetBytes("{\"kill\":\"0\"}")).bytes)) == expected, 5000);
+        Assert.Equal(expected, record);
 
         Program.Click("Camera/accountFace/shareBtn");
         Assert.Contains("sound: accountFace/shareBtn", output.ToString());
@@ -355,6 +366,33 @@ public class GameTests
         Engine.Run(0.5f);
         Assert.NotEqual((Vector2)at, (Vector2)root.Find("player").position);
         Assert.False(root.Find("Camera/accountFace").gameObject.activeInHierarchy);
+    }
+
+    // A server that takes the posts and never answers, then goes away.
+    [Fact]
+    public void AccountNeitherWaitsForNorFailsOnTheServer()
+    {
+        TcpListener stalled = new TcpListener(IPAddress.Loopback, 0);
+        stalled.Start();
+        string proxy = Environment.GetEnvironmentVariable("http_proxy");
+        Environment.SetEnvironmentVariable("http_proxy", "http://" + stalled.LocalEndpoint);
+        try
+        {
+            Play(new string[0]);
+            Thread dying = new Thread(() => DieOnObstacle(1, 0.6f)) { IsBackground = true };
+            dying.Start();
+            Assert.True(dying.Join(5000));
+            Assert.Equal("2", Text("Camera/accountFace/rewardLabel"));
+            stalled.Stop();
+            Thread.Sleep(500);
+            Engine.Frame();
+            Assert.DoesNotContain("Exception", output.ToString());
+        }
+        finally
+        {
+            stalled.Stop();
+            Environment.SetEnvironmentVariable("http_proxy", proxy);
+        }
     }
 
     [Fact]

@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -137,17 +139,32 @@ namespace UnityEngine
         public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
     }
 
+    // A post that runs in the background, through the http_proxy setting as it stands when the post is made; error
+    // stays null unless the post fails or the answer is not a success.
     public class WWW
     {
-        static HttpClient client = new HttpClient();
-        public bool isDone;
-        public byte[] bytes;
+        Task<(byte[] body, string failure)> post;
 
         public WWW(string url, byte[] postData)
         {
-            bytes = client.PostAsync(url, new ByteArrayContent(postData)).Result.Content.ReadAsByteArrayAsync().Result;
-            isDone = true;
+            HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Environment.GetEnvironmentVariable("http_proxy")) });
+            post = Task.Run(async () =>
+            {
+                try
+                {
+                    HttpResponseMessage response = await client.PostAsync(url, new ByteArrayContent(postData));
+                    return (await response.Content.ReadAsByteArrayAsync(), response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase);
+                }
+                catch (Exception e)
+                {
+                    return (new byte[0], e.Message);
+                }
+            });
         }
+
+        public bool isDone { get { return post.IsCompleted; } }
+        public byte[] bytes { get { return post.Result.body; } }
+        public string error { get { return post.Result.failure; } }
     }
 }
 

@@ -47,7 +47,7 @@ namespace UnityEngine
                 coroutines.Remove(c);
                 if (c.owner.gameObject.activeInHierarchy && !c.owner.destroyed)
                 {
-                    if (c.time > Time.time)
+                    if (c.time > Time.time || c.routine.Current is WWW www && !www.isDone)
                         coroutines.Add(c);
                     else
                         Resume(c.owner, c.routine);
@@ -75,12 +75,20 @@ namespace UnityEngine
             return called;
         }
 
+        // As in the engine, a coroutine that throws is reported and ends there.
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine.MoveNext())
+            try
             {
-                coroutines.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+                if (!routine.MoveNext())
+                    return;
             }
+            catch (System.Exception e)
+            {
+                System.Console.WriteLine("Exception in a coroutine of " + owner.GetType().Name + ": " + e);
+                return;
+            }
+            coroutines.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
         static void Physics()
