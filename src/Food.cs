@@ -14,7 +14,7 @@ public class Food : MonoBehaviour
     void Start()
     {
         sprite = GetComponent<UISprite>();
-        obstacleManager = (ObstacleManager)transform.parent.parent.Find("obstacleManager").GetComponent<ObstacleManager>();
+        obstacleManager = transform.parent.parent.Find("obstacleManager").GetComponent<ObstacleManager>();
         transform.localPosition = RandomPos();
     }
 

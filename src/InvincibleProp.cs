@@ -22,8 +22,8 @@ public class InvincibleProp : MonoBehaviour
     {
         sprite = GetComponent<UISprite>();
         box = GetComponent<BoxCollider2D>();
-        obstacleManager = (ObstacleManager)transform.parent.parent.Find("obstacleManager").GetComponent<ObstacleManager>();
-        propManager = (PropManager)transform.parent.GetComponent<PropManager>();
+        obstacleManager = transform.parent.parent.Find("obstacleManager").GetComponent<ObstacleManager>();
+        propManager = transform.parent.GetComponent<PropManager>();
         sprite.enabled = true;
         box.enabled = true;
     }

@@ -25,7 +25,7 @@ public class ObstacleManager : MonoBehaviour
         obstacle = Resources.Load("Prefab/obstacle", typeof(GameObject)) as GameObject;
         for (int i = 0; i < maxCount; i++)
         {
-            GameObject go = Instantiate(obstacle, transform) as GameObject;
+            GameObject go = Instantiate(obstacle, transform);
             go.name = obstacle.name;
             go.transform.localScale = new Vector3(1f, 1f, 1f);
             switch (i)

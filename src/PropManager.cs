@@ -45,12 +45,12 @@ public class PropManager : MonoBehaviour
             int random = Random.Range(0, 2);
             if (random == 0)
             {
-                go = Instantiate(prop, transform) as GameObject;
+                go = Instantiate(prop, transform);
                 go.GetComponent<Prop>().index = i;
             }
             else
             {
-                go = Instantiate(invincibleProp, transform) as GameObject;
+                go = Instantiate(invincibleProp, transform);
                 go.GetComponent<InvincibleProp>().index = i;
             }
             go.transform.localScale = new Vector3(1f, 1f, 1f);

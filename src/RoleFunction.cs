@@ -235,7 +235,7 @@ public class RoleFunction : MonoBehaviour
 
     public void InsPropObstacle()
     {
-        propObstacle = Instantiate(Resources.Load("Prefab/propObstacle", typeof(GameObject)) as GameObject) as GameObject;
+        propObstacle = Instantiate(Resources.Load("Prefab/propObstacle", typeof(GameObject)) as GameObject);
         propObstacle.transform.parent = transform.parent;
         propObstacle.transform.localScale = new Vector3(1f, 1f, 1f);
         propObstacle.transform.localPosition = trail.localPosition;
