@@ -23,13 +23,11 @@ public class Rank : MonoBehaviour
 
         if (tsf.tag == "Player")
         {
-            Color red = Color.red;
-            rankLabel.color = killCountLabel.color = speedLabel.color = nameLabel.color = red;
+            rankLabel.color = killCountLabel.color = speedLabel.color = nameLabel.color = Color.red;
         }
         else
         {
-            Color c = Color.gray;
-            rankLabel.color = killCountLabel.color = speedLabel.color = nameLabel.color = c;
+            rankLabel.color = killCountLabel.color = speedLabel.color = nameLabel.color = Color.gray;
         }
     }
 }
