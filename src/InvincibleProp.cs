@@ -38,7 +38,7 @@ public class InvincibleProp : MonoBehaviour
                 other.transform.parent.GetComponent<RoleFunction>().invincibleCount += 1;
                 if (other.transform.parent.tag == "Player")
                 {
-                    other.transform.parent.GetComponent<PlayerController>().UpdateInvincibleLable();
+                    other.transform.parent.GetComponent<PlayerController>().UpdateInvincibleLabel();
                 }
             }
             RandomPos();

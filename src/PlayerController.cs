@@ -69,11 +69,11 @@ public class PlayerController : MonoBehaviour
         if (roleFunction.invincibleCount > 0)
         {
             roleFunction.UseInvincibleSkill();
-            UpdateInvincibleLable();
+            UpdateInvincibleLabel();
         }
     }
 
-    public void UpdateInvincibleLable() { invincibleLabel.text = roleFunction.invincibleCount.ToString(); }
+    public void UpdateInvincibleLabel() { invincibleLabel.text = roleFunction.invincibleCount.ToString(); }
 
     void PutProp(GameObject go)
     {

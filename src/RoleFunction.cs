@@ -40,7 +40,7 @@ public class RoleFunction : MonoBehaviour
     float propTime = 2f;
     public bool isStasis;
     TweenAlpha tweenAlpha;
-    UISprite bodaySprite;
+    UISprite bodySprite;
     PolygonCollider2D headCol;
     CircleCollider2D midCol;
     CircleCollider2D trailCol;
@@ -83,7 +83,7 @@ public class RoleFunction : MonoBehaviour
         trailCol = trail.GetComponent<CircleCollider2D>();
 
         tweenAlpha = GetComponent<TweenAlpha>();
-        bodaySprite = GetComponent<UISprite>();
+        bodySprite = GetComponent<UISprite>();
 
         node = transform.Find("node");
         trail.parent = transform.parent;
@@ -128,7 +128,7 @@ public class RoleFunction : MonoBehaviour
         if (transform.tag == "Player")
         {
             GetComponent<PlayerController>().UpdatePropLabel();
-            GetComponent<PlayerController>().UpdateInvincibleLable();
+            GetComponent<PlayerController>().UpdateInvincibleLabel();
             nameLabel.text = PlayerPrefs.GetString("playerName");
             playerMaxSpeed = curSpeed;
             viewFace.ShowCurSpeed(curSpeed);
@@ -266,7 +266,7 @@ public class RoleFunction : MonoBehaviour
     {
         isStasis = false;
         tweenAlpha.enabled = false;
-        bodaySprite.color = new Color(1, 1, 1, 1);
+        bodySprite.color = new Color(1, 1, 1, 1);
         headCol.enabled = true;
         midCol.enabled = true;
         if (!isInvincible)
