@@ -58,10 +58,10 @@ public class NpcAI : MonoBehaviour
 
     public void RandomRole()
     {
-        string temp = "role_" + Random.Range(0, 8).ToString();
-        headSprite.spriteName = temp + "_head";
-        midSprite.spriteName = temp + "_mid";
-        trailSprite.spriteName = temp + "_trail";
+        string role = "role_" + Random.Range(0, 8).ToString();
+        headSprite.spriteName = role + "_head";
+        midSprite.spriteName = role + "_mid";
+        trailSprite.spriteName = role + "_trail";
     }
 
     void Update()

@@ -13,9 +13,9 @@ public class ObstacleManager : MonoBehaviour
     private void Awake()
     {
         int i = 0;
-        foreach (Transform all in transform)
+        foreach (Transform child in transform)
         {
-            obstaclesPos[i] = all.localPosition;
+            obstaclesPos[i] = child.localPosition;
             i++;
         }
     }

@@ -374,9 +374,9 @@ public class RoleFunction : MonoBehaviour
         }
         System.IO.StreamWriter sw;
 
-        System.IO.FileInfo t = new System.IO.FileInfo(Application.persistentDataPath + "//speed.txt");
-        t.CreateText().Close();
-        sw = t.AppendText();
+        System.IO.FileInfo file = new System.IO.FileInfo(Application.persistentDataPath + "//speed.txt");
+        file.CreateText().Close();
+        sw = file.AppendText();
         for (int i = 0; i < noteSpeed.Count; i++)
         {
             sw.WriteLine(noteSpeed[i]);
